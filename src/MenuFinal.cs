@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuFinal : MonoBehaviour {
+	
+	public static bool cameFromLevelCompeter;
+}

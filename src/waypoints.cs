@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class waypoints : MonoBehaviour {
+	
+	public static bool islanded;
+}
