@@ -72,20 +72,17 @@ namespace UnityEngine {
 	/// <summary>Ints kept in a small file in the working folder, as a device keeps them between runs.</summary>
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.txt";
-
-		static Dictionary<string, int> Load() {
-			if (!File.Exists(file)) return new Dictionary<string, int>();
-			return File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]));
-		}
+		static Dictionary<string, int> prefs = File.Exists(file)
+			? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+			: new Dictionary<string, int>();
 
 		public static int GetInt(string key) {
 			int value;
-			Load().TryGetValue(key, out value);
+			prefs.TryGetValue(key, out value);
 			return value;
 		}
 
 		public static void SetInt(string key, int value) {
-			Dictionary<string, int> prefs = Load();
 			prefs[key] = value;
 			File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
 		}
