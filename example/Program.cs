@@ -43,7 +43,10 @@ public static class Program {
 		level.levelcompletepage = Texture("forlevelcomplete", root, 1.5f, 0.5f, "bg");
 		level.gamewinpage = Texture("forgamewin", root, 1.5f, 0.5f, "bg");
 		for (int i = 0; i < buttons.Length; i++) Texture(buttons[i], root, buttonsX[i], -0.2f, "Untagged");
-		for (int i = 1; i <= 3; i++) Texture(i + "stars", root, -0.5f, 0.75f, "Untagged");
+		for (int i = 1; i <= 3; i++) {
+			Texture(i + "stars", root, -0.5f, 0.75f, "Untagged");
+			Texture("stars" + i, root, -0.5f, 0.75f, "Untagged");
+		}
 		Child("levelfailsounds", root, 0, 0).AddComponent<AudioSource>();
 		Child("levelcompletesounds", root, 0, 0).AddComponent<AudioSource>();
 		level.levelfailmainpos = Child("levelfailmainpos", root, 0.5f, 0.5f);
@@ -51,6 +54,7 @@ public static class Program {
 		level.mainposforgamewin = Child("mainposforgamewin", root, 0.5f, 0.5f);
 		level.lcbuttonsmainpos = Child("lcbuttonsmainpos", root, 0.5f, 0.2f);
 		level.lcstarsmainpos = Child("lcstarsmainpos", root, 0.5f, 0.75f);
+		level.gamewinstarsmainpos = Child("gamewinstarsmainpos", root, 0.5f, 0.75f);
 		return level;
 	}
 

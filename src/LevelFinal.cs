@@ -192,8 +192,11 @@ public class LevelFinal : MonoBehaviour {
 			iTween.MoveTo(GameObject.Find("forgamewin").gameObject,iTween.Hash("x",mainposforgamewin.transform.position.x, "time",1, "delay",0.5,"easetype", "easeOutExpo" ));
 			iTween.MoveTo(GameObject.Find("home_gw").gameObject,iTween.Hash("y",lcbuttonsmainpos.transform.position.y, "time",0.6f, "delay",1, "easetype", "easeOutExpo" ));
 			
-			// showRating is not called on this path, so the flags are still false unless set
-			// elsewhere, and no star is shown.
+			onestar = GameObject.Find("stars1").guiTexture;
+			twostar = GameObject.Find("stars2").guiTexture;
+			threestar = GameObject.Find("stars3").guiTexture;
+			showRating();
+			
 			if(draw1Stars)
 			{
 				onestar.pixelInset = new Rect(-Screen.width/10f, -Screen.width/35f, Screen.width/4.8f,Screen.height/8.88f);

@@ -4,6 +4,7 @@ using System.Collections;
 public class LoadingFinal : MonoBehaviour {
 	
 	float min;
+	bool loading;
 	public static string levelName = string.Empty;
 	private float angle = 10f;
 	private Vector2 deltaPivot = Vector2.zero;	
@@ -25,10 +26,9 @@ public class LoadingFinal : MonoBehaviour {
 
 		}
 
-		if(Application.GetStreamProgressForLevel(levelName) == 1)
+		if(!loading && Application.GetStreamProgressForLevel(levelName) == 1)
 		{
-			// This can start a coroutine on every frame until the scene changes, so LoadLevel may
-			// be requested more than once.
+			loading = true;
 			StartCoroutine(wait());
 		}
 	}

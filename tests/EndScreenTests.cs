@@ -49,11 +49,13 @@ public class EndScreenTests {
 	}
 	
 	[Fact]
-	public void GameWinShowsPageAndHomeButtonButNoStar() {
+	public void GameWinShowsPageHomeButtonAndRating() {
 		Show(3, 35, 0, 0);
 		Assert.Equal(new Rect(0, 0, 1000, 600), At("forgamewin"));
 		Assert.Equal(70, At("home_gw").y, 3);
-		for (int i = 1; i <= 3; i++) Assert.True(At(i + "stars").x + At(i + "stars").width < 0);
+		Assert.Equal(400, At("stars3").x, 3);
+		Assert.True(At("stars1").x + At("stars1").width < 0);
+		Assert.True(At("stars2").x + At("stars2").width < 0);
 	}
 	
 	[Fact]
