@@ -89,8 +89,8 @@ public class LevelFinal : MonoBehaviour {
 		IntegerAdsManager.Instance.ShowAd(GameState.LEVEL_COMPLETE);
 		print("levels startttttttttttttttt");
 		
-		levelfailsounds = GameObject.Find("levelfailsounds") as GameObject;
-		levelcompletesounds = GameObject.Find("levelcompletesounds") as GameObject;
+		levelfailsounds = GameObject.Find("levelfailsounds");
+		levelcompletesounds = GameObject.Find("levelcompletesounds");
 		
 		// Both sound objects must exist in the scene, because a null Find result throws here
 		// before any panel is laid out.
@@ -269,7 +269,7 @@ public class LevelFinal : MonoBehaviour {
 	{
 		int w = (Screen.width / 32);
 		// The font size is one thirty-second of the screen width. For example, 1280 px gives 40.
-		textStyle.fontSize =  int.Parse(w.ToString());
+		textStyle.fontSize = w;
 		
 		// Fades the labels in by 0.0025 alpha for each OnGUI call. Since OnGUI can run several
 		// times a frame, the fade length depends on the frame rate and the number of events, about
@@ -284,8 +284,8 @@ public class LevelFinal : MonoBehaviour {
 		{ 
 			// This label reads PlayerPrefs on every GUI call, so it shows the total after this
 			// level was added.
-			GUI.Label(new Rect(Screen.width/2.2f,Screen.height/1.55f,200, 100),string.Empty + PlayerPrefs.GetInt(gameEnum.Score).ToString(),textStyle) ; 
-			GUI.Label(new Rect(Screen.width/2.2f,Screen.height/2.15f,200, 100),string.Empty + levelscore.ToString(),textStyle) ; 
+			GUI.Label(new Rect(Screen.width/2.2f,Screen.height/1.55f,200, 100),PlayerPrefs.GetInt(gameEnum.Score).ToString(),textStyle) ; 
+			GUI.Label(new Rect(Screen.width/2.2f,Screen.height/2.15f,200, 100),levelscore.ToString(),textStyle) ; 
 		}
 	}
 	
