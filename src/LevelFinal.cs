@@ -81,9 +81,9 @@ public class LevelFinal : MonoBehaviour {
 	
 	private GameObject levelfailsounds;
 	private GameObject levelcompletesounds;
-	private float a;
+	private float labelAlpha;
 	void Start () {
-		a = 0;
+		labelAlpha = 0;
 		// Runs in Start on every end screen, including fail and game win, even though the argument
 		// names level complete.
 		IntegerAdsManager.Instance.ShowAd(GameState.LEVEL_COMPLETE);
@@ -274,11 +274,11 @@ public class LevelFinal : MonoBehaviour {
 		// Fades the labels in by 0.0025 alpha for each OnGUI call. Since OnGUI can run several
 		// times a frame, the fade length depends on the frame rate and the number of events, about
 		// 400 calls to reach full alpha.
-		if(a<1)
+		if(labelAlpha<1)
 		{
-			a = a + 0.0025f;
+			labelAlpha = labelAlpha + 0.0025f;
 		}
-		textStyle.normal.textColor = new Color(1,1,1,a);
+		textStyle.normal.textColor = new Color(1,1,1,labelAlpha);
 		textStyle.font = scoreFont;                            
 		if(JControlledCar.sceen == 2 ||JControlledCar.sceen == 3)  
 		{ 
