@@ -7,10 +7,10 @@ using System.Collections;
 /// </summary>
 public class LevelFinal : MonoBehaviour {
 	
-	private float xval;
-	private float xdashval;
-	private float ydashval;
-	private float zval;
+	private float aspectRatio;
+	private float scaledWidth;
+	private float widthDivisor;
+	private float heightDivisor;
 	public Camera cam;
 	public GameObject levelfailpage;
 	public GameObject levelcompletepage;
@@ -356,10 +356,10 @@ public class LevelFinal : MonoBehaviour {
 				// passed to buttoncalculations.
 				buttoncalculations(b.pixelInset.width,b.pixelInset.height,1280,480);
 				// Scales the button to the screen width while keeping its aspect ratio, and
-				// centres it on its anchor. For a button 256 wide and 128 high, ydashval is 480
-				// divided by 96, which is 5, and zval is 10. On a 1000 px screen that gives 200 by
+				// centres it on its anchor. For a button 256 wide and 128 high, widthDivisor is 480
+				// divided by 96, which is 5, and heightDivisor is 10. On a 1000 px screen that gives 200 by
 				// 100.
-				b.pixelInset = new Rect(-(Screen.width/ydashval) /2f, -(Screen.width/zval)/2f , Screen.width/ydashval, Screen.width/zval); 
+				b.pixelInset = new Rect(-(Screen.width/widthDivisor) /2f, -(Screen.width/heightDivisor)/2f , Screen.width/widthDivisor, Screen.width/heightDivisor); 
 			}
 			else
 			{
@@ -368,31 +368,31 @@ public class LevelFinal : MonoBehaviour {
 			}
 		}
 	}
-	void xfun(float buttonwidth , float buttonheight)
+	void calcAspectRatio(float buttonwidth , float buttonheight)
 	{ 
-		xval = buttonwidth/buttonheight;
+		aspectRatio = buttonwidth/buttonheight;
 	}
-	void xdashfun(float buttonwidth, float pageres,float minscreen)
+	void calcScaledWidth(float buttonwidth, float pageres,float minscreen)
 	{   
-		xdashval = ((buttonwidth*minscreen)/pageres) ;
+		scaledWidth = ((buttonwidth*minscreen)/pageres) ;
 	}
-	void ydashfun(float minscreen,float xdashval)
+	void calcWidthDivisor(float minscreen,float scaledWidth)
 	{   
-		ydashval = minscreen / xdashval ;
+		widthDivisor = minscreen / scaledWidth ;
 	}
-	void zfun()
+	void calcHeightDivisor()
 	{   
-		zval = xval * ydashval;  
+		heightDivisor = aspectRatio * widthDivisor;  
 	}
 	/// <summary>
-	/// The order matters. zval needs both xval and ydashval, and ydashval needs xdashval, so the
+	/// The order matters. heightDivisor needs both aspectRatio and widthDivisor, and widthDivisor needs scaledWidth, so the
 	/// steps must run in this sequence.
 	/// </summary>
 	void buttoncalculations(float buttonwidth,float buttonheight,float pageres,float minscreen)
 	{
-		xfun(buttonwidth,buttonheight);
-		xdashfun(buttonwidth,pageres,minscreen);
-		ydashfun(minscreen,xdashval);
-		zfun();
+		calcAspectRatio(buttonwidth,buttonheight);
+		calcScaledWidth(buttonwidth,pageres,minscreen);
+		calcWidthDivisor(minscreen,scaledWidth);
+		calcHeightDivisor();
 	} 
 }
